@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.ComponentModel.Design;
+using System.Globalization;
 using System.IdentityModel.Tokens.Jwt;
 using System.IO;
 using System.Windows;
@@ -303,12 +304,12 @@ namespace JwtTools
                     // ArgumentOutOfRangeException.
                     var valueAsUnixTime = DateTimeOffset.FromUnixTimeSeconds(Convert.ToInt64(value));
                     var localTime = valueAsUnixTime.ToLocalTime();
-                    // DateTime drops the offset, so the formatted text carries no zone information
-                    // of its own.
+                    // DateTime drops the offset, so the formatted text is the local clock time
+                    // and names no zone.
                     var localDateTime = localTime.DateTime;
-                    // "R" is the fixed RFC1123 pattern, which renders the same way regardless of
-                    // the current culture.
-                    var claimTypeFormatted = localDateTime.ToString("R");
+                    // The fixed pattern with the invariant culture renders the same way under every
+                    // culture.
+                    var claimTypeFormatted = localDateTime.ToString("ddd, dd MMM yyyy HH':'mm':'ss", CultureInfo.InvariantCulture);
                     return claimTypeFormatted;
                 }
                 catch(Exception ex)
