@@ -228,7 +228,7 @@ namespace JwtTools
         /// <summary>
         /// Builds a read-only, JSON-highlighted editor view around the given text and places it
         /// into the target control. A fresh buffer, view and host are created on every call. The
-        /// control's previous content is simply replaced.
+        /// host that the previous call placed in the control is closed when it is replaced.
         /// </summary>
         private void CreateTextView(string jsonString, ContentControl visualElement)
         {
@@ -279,8 +279,11 @@ namespace JwtTools
                 textView.ZoomLevel = 100;
 
                 // The host control, not the bare view, is what carries the margins. It is placed
-                // in the ContentControl that was reserved in the XAML.
+                // in the ContentControl that was reserved in the XAML. The host is kept in Tag so
+                // the next call can close it.
+                (visualElement.Tag as IWpfTextViewHost)?.Close();
                 visualElement.Content = textViewHost.HostControl;
+                visualElement.Tag = textViewHost;
 
             }
         }
@@ -328,15 +331,20 @@ namespace JwtTools
         }
 
         /// <summary>
-        /// Looks up a description, first under the issuer plus "_" plus the claim type, then under
-        /// the bare claim type. It returns an empty string when neither key exists, so the grid
-        /// never shows null. The issuer here is the Issuer recorded on the claim object, so the
-        /// prefixed lookup only matches when that value equals one of the prefixes used as keys in
-        /// the table.
+        /// Looks up a description, first under the provider prefix plus "_" plus the claim type,
+        /// then under the bare claim type. It returns an empty string when neither key exists, so
+        /// the grid never shows null. The issuer here is the Issuer recorded on the claim object,
+        /// the token's iss value, so the prefix is taken from the issuer's host: google, b2c or
+        /// aad. Any other issuer is used as it is.
         /// </summary>
         private string GetDescription(string type, string issuingProvider)
         {
-            var qualifiedDescription = issuingProvider + "_" + type;
+            var issuerHost = Uri.TryCreate(issuingProvider, UriKind.Absolute, out var issuerUri) ? issuerUri.Host : issuingProvider;
+            var provider = issuerHost == "accounts.google.com" ? "google"
+                : issuerHost.EndsWith(".b2clogin.com", StringComparison.OrdinalIgnoreCase) ? "b2c"
+                : issuerHost == "login.microsoftonline.com" || issuerHost == "sts.windows.net" ? "aad"
+                : issuingProvider;
+            var qualifiedDescription = provider + "_" + type;
             // The NameValueCollection indexer returns null for a missing key instead of throwing,
             // which is what the two null checks depend on.
             var result = this.claimTypeDescriptions[qualifiedDescription];
