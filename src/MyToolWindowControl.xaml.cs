@@ -162,7 +162,7 @@ namespace JwtTools
         /// formatting or building claims lands in the catch below. The catch shows the message in
         /// place of the header and payload instead of letting it escape the click handler.
         /// </summary>
-        private void button1_Click(object sender, RoutedEventArgs e)
+        private void DecodeButton_Click(object sender, RoutedEventArgs e)
         {
             // Empty or whitespace-only input clears only the header and payload areas. The
             // signature box and the claims grid keep whatever the previous decode put there.
