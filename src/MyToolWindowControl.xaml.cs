@@ -274,9 +274,9 @@ namespace JwtTools
                 textView.Options.SetOptionValue(DefaultTextViewHostOptions.OutliningMarginId, true);
                 textView.Options.SetOptionValue(DefaultTextViewOptions.ShowBlockStructureId, true);
                 textView.Options.SetOptionValue(DefaultTextViewHostOptions.EditingStateMarginOptionId, false);
-                // 100 means no scaling, so every decode starts at normal size whatever zoom was
-                // used in earlier views.
-                textView.ZoomLevel = 100;
+                // The default zoom (100) means no scaling, so every decode starts at normal size
+                // whatever zoom was used in earlier views.
+                textView.ZoomLevel = ZoomConstants.DefaultZoom;
 
                 // The host control, not the bare view, is what carries the margins. It is placed
                 // in the ContentControl that was reserved in the XAML. The host is kept in Tag so
