@@ -312,8 +312,7 @@ namespace JwtTools
                     var localDateTime = localTime.DateTime;
                     // The fixed pattern with the invariant culture renders the same way under every
                     // culture.
-                    var claimTypeFormatted = localDateTime.ToString("ddd, dd MMM yyyy HH':'mm':'ss", CultureInfo.InvariantCulture);
-                    return claimTypeFormatted;
+                    return localDateTime.ToString("ddd, dd MMM yyyy HH':'mm':'ss", CultureInfo.InvariantCulture);
                 }
                 catch(Exception ex)
                 {
