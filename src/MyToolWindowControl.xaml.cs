@@ -343,10 +343,10 @@ namespace JwtTools
                 : issuerHost.EndsWith(".b2clogin.com", StringComparison.OrdinalIgnoreCase) ? "b2c"
                 : issuerHost == "login.microsoftonline.com" || issuerHost == "sts.windows.net" ? "aad"
                 : issuingProvider;
-            var qualifiedDescription = provider + "_" + type;
+            var qualifiedKey = provider + "_" + type;
             // The NameValueCollection indexer returns null for a missing key instead of throwing,
             // which is what the two null checks depend on.
-            var result = this.claimTypeDescriptions[qualifiedDescription];
+            var result = this.claimTypeDescriptions[qualifiedKey];
             if (result == null)
                 result = this.claimTypeDescriptions[type];
             if (result == null)
